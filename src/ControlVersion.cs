@@ -42,16 +42,19 @@ namespace RalmeLix
             {
                 // primera respuesta
                 var request = (HttpWebRequest)WebRequest.Create(url_total.ToString());
-                var response = (HttpWebResponse)request.GetResponse();
-
-                // lectura y decodificacion
-                var encoding = Encoding.UTF8;
-                var reader = new System.IO.StreamReader(response.GetResponseStream(), encoding, true);
-                respuestaHtml = reader.ReadToEnd();
+                using (var response = (HttpWebResponse)request.GetResponse())
+                {
+                    // lectura y decodificacion
+                    var encoding = Encoding.UTF8;
+                    using (var reader = new System.IO.StreamReader(response.GetResponseStream(), encoding, true))
+                    {
+                        respuestaHtml = reader.ReadToEnd();
                 
-                // libero recursos
-                response.Close();
-                reader.Close();
+                        // libero recursos
+                        response.Close();
+                        reader.Close();
+                    }
+                }
                 
             }
 

@@ -27,22 +27,31 @@ namespace RalmeLix
             {
                 // primera respuesta
                 var request = (HttpWebRequest)WebRequest.Create(url_web.ToString());
-                var response = (HttpWebResponse)request.GetResponse();
+                using (var response = (HttpWebResponse)request.GetResponse())
+                {
+                    // lectura y decodificacion
+                    var encoding = Encoding.UTF8;
+                    using (var reader = new System.IO.StreamReader(response.GetResponseStream(), encoding, true))
+                    {
+                        respuestaHtml = reader.ReadToEnd();
 
-                // lectura y decodificacion
-                var encoding = Encoding.UTF8;
-                var reader = new System.IO.StreamReader(response.GetResponseStream(), encoding, true);
-                respuestaHtml = reader.ReadToEnd();
-
-                // libero recursos
-                response.Close();
-                reader.Close();
+                        // libero recursos
+                        response.Close();
+                        reader.Close();
+                    }
+                }
+                // una respuesta sin ':' no trae la direccion de la emisora
+                if (respuestaHtml.IndexOf(':') < 0)
+                {
+                    throw new FormatException(respuestaHtml);
+                }
 
                 resultado = true;
             }
             catch (Exception)
             {
-                // On any network error the site root is returned in place of a stream address.
+                // On any network error, or a reply with no address, the site root is returned in place
+                // of a stream address.
                 url_web = "http://servicios.rtpa.es";
                 url_emisora = new StringBuilder(url_web);
                 resultado = false;

@@ -145,6 +145,10 @@ namespace RalmeLix.Tests
             {
                 Assert.Equal("http://servicios.rtpa.es", new ObtencionDatos().dame_emisora());
             }
+            using (new Servidor(""))
+            {
+                Assert.Equal("http://servicios.rtpa.es", new ObtencionDatos().dame_emisora());
+            }
         }
     }
 }
