@@ -26,7 +26,7 @@ namespace RalmeLix
             try
             {
                 // primera respuesta
-                var request = (HttpWebRequest)WebRequest.Create(url_web.ToString());
+                var request = (HttpWebRequest)WebRequest.Create(url_web);
                 using (var response = (HttpWebResponse)request.GetResponse())
                 {
                     // lectura y decodificacion
@@ -63,7 +63,7 @@ namespace RalmeLix
                 //decodificacion de la respuesta del web con los datos de las emisoras con sus chain de conexion
                 string[] lista_emisoras = respuestaHtml.Split(':');
                 url_emisora = new StringBuilder("http:");
-                url_emisora.Append(lista_emisoras[1].ToString());
+                url_emisora.Append(lista_emisoras[1]);
 
             }
             
