@@ -146,13 +146,11 @@ namespace RalmeLix
 
 
        /// <summary>
-       /// Only absolute http or https addresses are opened; anything else is ignored silently. The
-       /// Process created above is never started.
+       /// Only absolute http or https addresses are opened; anything else is ignored silently.
        /// </summary>
        private void abreurl(string url_ie)
         {
             //lanzamiento de url en navegador web default
-            Process browser = new Process();
             Uri destino;
             if (Uri.TryCreate(url_ie, UriKind.Absolute, out destino)
                 && (destino.Scheme == Uri.UriSchemeHttp || destino.Scheme == Uri.UriSchemeHttps))
